@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GunHanddle : MonoBehaviour {
+
+	public GameObject scope;	// Scope view shown while zoomed
+
+	public void Zoom(bool a)	// Shows or leaves the scope view
+	{
+		scope.SetActive (a);
+	}
+}
