@@ -181,6 +181,7 @@ public class UIScript : MonoBehaviour {
 	{
         AdsTest._HideAdMobBanner(true);
         loading.SetActive(true);
+		Time.timeScale = 1;
 		Application.LoadLevel (1);
 	}
 	public void Btn_Paused()
@@ -238,6 +239,7 @@ public class UIScript : MonoBehaviour {
 	public void BtnLevels()
 	{
         loading.SetActive(true);
+        Time.timeScale = 1;
         Application.LoadLevel(2);
 	}
 

@@ -167,11 +167,14 @@ public class JobTests
 		foreach (var (click, level) in new (Action<UIScript>, int)[] { (u => u.Btn_MainMenu(), 1), (u => u.BtnLevels(), 2), (u => u.Btn_Restart(), 4), (u => u.Btn_Next(), 5) })
 		{
 			Load(4);
+			Program.ui.BtnOk();
+			Program.ui.Dia_Failed();
+			Assert.Equal(0, Time.timeScale);
 			var loading = Program.ui.loading;
 			click(Program.ui);
 			Assert.True(loading.activeSelf);
 			Assert.Equal(level, Application.loadedLevel);
-			if (level >= 4) Assert.Equal(1, Time.timeScale);
+			Assert.Equal(1, Time.timeScale);
 		}
 	}
 
