@@ -166,9 +166,7 @@ public class JobTests
 	{
 		foreach (var (click, level) in new (Action<UIScript>, int)[] { (u => u.Btn_MainMenu(), 1), (u => u.BtnLevels(), 2), (u => u.Btn_Restart(), 4), (u => u.Btn_Next(), 5) })
 		{
-			Load(4);
-			Program.ui.BtnOk();
-			Program.ui.Dia_Failed();
+			Mission().Dia_Failed();
 			Assert.Equal(0, Time.timeScale);
 			var loading = Program.ui.loading;
 			click(Program.ui);
