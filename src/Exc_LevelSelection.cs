@@ -40,10 +40,10 @@ public class Exc_LevelSelection : MonoBehaviour {
 
     }
 
-	public void OpenLevel(int a)   // Opens Levels
+	public void OpenLevel(int level)   // Opens Levels
 	{
 		loading.SetActive (true);
-		Application.LoadLevel (a);
+		Application.LoadLevel (level);
 	}
 
 	public void ButtonBack()  // Back Button

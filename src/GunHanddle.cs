@@ -4,8 +4,8 @@ public class GunHanddle : MonoBehaviour {
 
 	public GameObject scope;	// Scope view shown while zoomed
 
-	public void Zoom(bool a)	// Shows or leaves the scope view
+	public void Zoom(bool zoomed)	// Shows or leaves the scope view
 	{
-		scope.SetActive (a);
+		scope.SetActive (zoomed);
 	}
 }

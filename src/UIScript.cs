@@ -220,10 +220,10 @@ public class UIScript : MonoBehaviour {
 	/// <summary>
 	/// Shows or hides every object in hideAll; an empty array does nothing.
 	/// </summary>
-	void DeactiveActiveAll(bool a)
+	void DeactiveActiveAll(bool active)
 	{
-		foreach (GameObject obg in hideAll) {
-			obg.SetActive (a);
+		foreach (GameObject obj in hideAll) {
+			obj.SetActive (active);
 		}
 	}
 	/// <summary>
