@@ -9,7 +9,7 @@ public class Exc_LevelSelection : MonoBehaviour {
 	public int totalLevels; // change it according the Total Levels
     private int unlockedLevels;
 	public GameObject loading;
-	public UnityEngine.Sprite newImage;   // Unlocked image display
+	public Sprite newImage;   // Unlocked image display
 	public Button[] levels;     // Levels Buttons
 
     // Use this for initialization
