@@ -31,22 +31,22 @@ public static class Program
 	}
 
 	// Runs one command; returns how many frames of 0.1 s follow it, 0 when the line can't be read.
-	static int Run(string[] a)
+	static int Run(string[] words)
 	{
-		switch (a[0])
+		switch (words[0])
 		{
 			case "click":
 				MonoBehaviour script = ui != null ? ui : selection;
-				var method = script.GetType().GetMethod(a[1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (method == null || method.GetParameters().Length != a.Length - 2) return 0;
-				method.Invoke(script, a.Skip(2).Select(n => (object)int.Parse(n)).ToArray());
+				var method = script.GetType().GetMethod(words[1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (method == null || method.GetParameters().Length != words.Length - 2) return 0;
+				method.Invoke(script, words.Skip(2).Select(n => (object)int.Parse(n)).ToArray());
 				return 1;
-			case "wait": return Math.Max(1, (int)Math.Round(float.Parse(a[1]) * 10));
-			case "health": GameObject.FindWithTag("Player").GetComponent<PlayerHeathScript>().health = float.Parse(a[1]); return 1;
-			case "score": GameObject.FindWithTag("GameManager").GetComponent<ScoreManager>().scorePlus = int.Parse(a[1]); return 1;
+			case "wait": return Math.Max(1, (int)Math.Round(float.Parse(words[1]) * 10));
+			case "health": GameObject.FindWithTag("Player").GetComponent<PlayerHeathScript>().health = float.Parse(words[1]); return 1;
+			case "score": GameObject.FindWithTag("GameManager").GetComponent<ScoreManager>().scorePlus = int.Parse(words[1]); return 1;
 			case "kill": GameObject.FindWithTag("Enemy").SetActive(false); return 1;
-			case "load": Application.LoadLevel(int.Parse(a[1])); return 1;
-			case "screen": Screen.width = int.Parse(a[1]); Screen.height = int.Parse(a[2]); return 1;
+			case "load": Application.LoadLevel(int.Parse(words[1])); return 1;
+			case "screen": Screen.width = int.Parse(words[1]); Screen.height = int.Parse(words[2]); return 1;
 		}
 		return 0;
 	}
